@@ -96,6 +96,7 @@ public class GameItemManager : PopupManager {
 				string result = play["status"] as string;
 				
 				PlayerPrefs.SetInt("IdMatchWatching", (int)idMatch);
+				canExit = true;
 				this.gameObject.transform.Find("Sprite (Match Maker)").GetComponent<UISprite>().spriteName = "ball-icon";
 				
 				this.currentGameList = this.transform.parent.gameObject;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Timer : MonoBehaviour {
+
+	public bool stopTimer = false;
+}
