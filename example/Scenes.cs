@@ -32,7 +32,8 @@ public static class Scenes
 			GameItemManager item = Button<GameItemManager>("GameItem (" + i + ")", gameManager.gameList);
 			item.gameManagerScript = gameManager;
 			foreach (string label in new[] { "Label (TimeA)", "Label (TimeB)", "Label (Informações partida)" }) Label(label, item.gameObject);
-			foreach (string sprite in new[] { "Sprite (FlagA)", "Sprite (FlagB)", "Sprite (Match Maker)" }) Sprite(sprite, item.gameObject, "x-icon");
+			foreach (string sprite in new[] { "Sprite (FlagA)", "Sprite (FlagB)" }) Sprite(sprite, item.gameObject);
+			Sprite("Sprite (Match Maker)", item.gameObject, "x-icon");
 			Sprite("Sprite (current-game)", item.gameObject, "current-game", false);
 			Sprite("Sprite (foreground-overlay)", item.gameObject, "foreground-overlay", false);
 		}
@@ -42,8 +43,8 @@ public static class Scenes
 		ScoreboardButton palpitar = Button<ScoreboardButton>("Button (Palpitar)", gameManager.scoreQuestion);
 		palpitar.buttonFunction = ScoreboardButton.ButtonFunction.Confirmar;
 		palpitar.tabManager = tabManager;
-		palpitar.scoreboardLabelTimeA = Label("Label (ScoreTeamA)", gameManager.scoreQuestion, "?");
-		palpitar.scoreboardLabelTimeB = Label("Label (ScoreTeamB)", gameManager.scoreQuestion, "?");
+		palpitar.scoreboardLabelTimeA = Label("Label (HintA)", gameManager.scoreQuestion, "?");
+		palpitar.scoreboardLabelTimeB = Label("Label (HintB)", gameManager.scoreQuestion, "?");
 		foreach (ScoreboardButton.ButtonFunction function in new[] { ScoreboardButton.ButtonFunction.More, ScoreboardButton.ButtonFunction.Less })
 			foreach (string team in new[] { "A", "B" })
 			{

@@ -46,8 +46,8 @@ public class GameManager : MonoBehaviour {
 	public void OpenScoreQuestion(GameObject gameItem) {
 		GameItemManager gameItemManager = gameItem.GetComponent<GameItemManager>();
 
-		scoreQuestion.transform.Find("Label (ScoreTeamA)").GetComponent<UILabel>().text = gameItemManager.hintTimeA;
-		scoreQuestion.transform.Find("Label (ScoreTeamB)").GetComponent<UILabel>().text = gameItemManager.hintTimeB;
+		scoreQuestion.transform.Find("Label (HintA)").GetComponent<UILabel>().text = gameItemManager.hintTimeA;
+		scoreQuestion.transform.Find("Label (HintB)").GetComponent<UILabel>().text = gameItemManager.hintTimeB;
 		scoreQuestion.transform.Find("Button (Palpitar)").GetComponent<ScoreboardButton>().idMatch = gameItemManager.idMatch.ToString();
 		NGUITools.SetActive(scoreQuestion, true);
 	}
