@@ -102,6 +102,8 @@ public static class Scenes
 		GameObject backgroundAnswer = Sprite("Sprite (Background answer)", resultPanel, "", false).gameObject;
 		UILabel labelResult = Label("Label (Result)", resultPanel);
 		resultPanel.AddComponent<AudioSource>();
+		GameObject[] guesses = Options(guessPanel, "Answer", betPanel, finalGuess, finalGuessCod, finalBet, finalBetCod);
+		GameObject[] bets = Options(betPanel, "Bet", resultPanel, finalGuess, finalGuessCod, finalBet, finalBetCod);
 
 		// A pergunta, a aposta (ativa com o painel) e o resultado (ativo com o painel)
 		foreach (GameObject o in new[] { Obj("PerguntaEvento"), betPanel, resultPanel })
@@ -118,8 +120,7 @@ public static class Scenes
 			p.labelResult = labelResult;
 			p.finalGuessCodLabel = finalGuessCod;
 			p.finalBetCodLabel = finalBetCod;
-			GameObject[] r = Options(o == betPanel ? betPanel : guessPanel, o == betPanel ? "Bet" : "Answer", o == betPanel ? resultPanel : betPanel, finalGuess, finalGuessCod, finalBet, finalBetCod);
-			if (o == resultPanel) continue;
+			GameObject[] r = o == betPanel ? bets : guesses;
 			p.r1 = r[0]; p.r2 = r[1]; p.r3 = r[2]; p.r4 = r[3]; p.r5 = r[4]; p.r6 = r[5];
 		}
 	}
@@ -128,7 +129,6 @@ public static class Scenes
 	static GameObject[] Options(GameObject panel, string prefix, GameObject next, UILabel guess, UILabel guessCod, UILabel bet, UILabel betCod)
 	{
 		GameObject[] options = new GameObject[6];
-		if (panel.transform.childCount > 0) return options;
 		for (int i = 0; i < 6; i++)
 		{
 			PerguntaEvento p = Button<PerguntaEvento>(prefix + " (A" + (i + 1) + ")", panel, false);

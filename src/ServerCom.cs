@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class ServerCom {
+public static class ServerCom {
 
 	#region SETTINGS
 	// Endereço do servidor do jogo e do Facebook, para as fotos de perfil

@@ -361,7 +361,7 @@ namespace UnityEngine
 				Instantiate(child.gameObject, copy);
 			copy.transform.parent = parent?.transform;
 			building = wasBuilding;
-			copy.SetActive(copy.activeSelf);
+			copy.SetActive(copy.activeSelf); // now in place: an active copy under a live parent comes to life
 			return copy;
 		}
 
