@@ -34,8 +34,8 @@ public static class Program
 				case "key":
 					if (argument == "escape") Engine.PressKey(KeyCode.Escape);
 					break;
-				case "wait":
-					Engine.Run(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
+				case "wait" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds):
+					Engine.Run(seconds);
 					break;
 				case "show":
 					foreach (GameObject o in argument == null ? Engine.All() : new[] { GameObject.Find(argument) })

@@ -82,6 +82,9 @@ public class FacebookShareScreen : PopupManager {
 		else {
 			if(answerValue.Equals(ButtonManager.AnswerValue.No)) {
 				ClosePopup(PopupMessage.CONFIRM_POPUP_TYPE);
+				this.userCancelou = true;
+				this.takingScreenShot = false;
+				this.PostScreenShot();
 			}
 		}
 	}

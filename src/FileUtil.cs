@@ -19,7 +19,7 @@ public class FileUtil : MonoBehaviour {
 	public static void SaveTextureToFile(Texture2D texture, string fileName) {
 		byte[] textureBytes =  texture.EncodeToPNG();
 
-		using (FileStream stream = File.Open(Application.dataPath + "/Resources/Image/Profile/" + fileName, FileMode.Create)) {
+		using (FileStream stream = File.Open(Application.persistentDataPath + "/" + fileName, FileMode.Create)) {
 			using (BinaryWriter writer = new BinaryWriter(stream)) {
 				writer.Write(textureBytes);
 				stream.Close();
@@ -39,7 +39,11 @@ public class FileUtil : MonoBehaviour {
 	/// File name.
 	/// </param>
 	public static Texture2D ReadFileToTexture(string fileName) {
-		Texture2D textureProfile = Resources.Load("Image/Profile/" + fileName) as Texture2D;
+		Texture2D textureProfile = null;
+		if(File.Exists(Application.persistentDataPath + "/" + fileName)) {
+			textureProfile = new Texture2D(2, 2);
+			textureProfile.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/" + fileName));
+		}
 		return textureProfile;
 	}
 	#endregion

@@ -145,7 +145,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string dataPath = Path.Combine(Directory.GetCurrentDirectory(), "Assets");
+		public static string persistentDataPath = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BoladaMix")).FullName;
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void Quit() { Engine.quit = true; }
 	}
@@ -177,7 +177,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		private readonly byte[] pixels;
+		private byte[] pixels;
 
 		public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGB24, bool mipmap = false)
 		{
@@ -186,12 +186,15 @@ namespace UnityEngine
 			pixels = new byte[width * height * 3];
 		}
 
-		internal Texture2D(byte[] file)
+		internal Texture2D(byte[] file) { LoadImage(file); }
+
+		public bool LoadImage(byte[] file)
 		{
 			StbImageSharp.ImageResult image = StbImageSharp.ImageResult.FromMemory(file, StbImageSharp.ColorComponents.RedGreenBlue);
 			width = image.Width;
 			height = image.Height;
 			pixels = image.Data;
+			return true;
 		}
 
 		// The stand-in screen is blank: there is no renderer to read from.
@@ -203,16 +206,6 @@ namespace UnityEngine
 			MemoryStream png = new MemoryStream();
 			new StbImageWriteSharp.ImageWriter().WritePng(pixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlue, png);
 			return png.ToArray();
-		}
-	}
-
-	public static class Resources
-	{
-		public static Object Load(string path)
-		{
-			string file = Path.Combine(Application.dataPath, "Resources", path);
-			if (!File.Exists(file)) file += ".png";
-			return File.Exists(file) ? new Texture2D(File.ReadAllBytes(file)) : null;
 		}
 	}
 

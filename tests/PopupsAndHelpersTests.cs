@@ -19,8 +19,11 @@ public class PopupsAndHelpersTests : GameTest
 	}
 
 	[Fact]
-	public void SharingPostsTheScreenToFacebook_AndAFailedPostSaysSo()
+	public void SharingPostsTheScreenToFacebook_AfterACancel_AndACancelOrAFailedPostSaysSo()
 	{
+		Click("Button (Share)");
+		Click("Button (Cancelar)");
+		Assert.Null(Find("PopUp (Confirm)"));
 		Click("Button (Share)");
 		Confirm("Compartilhar!");
 		Assert.Equal("me/photos", FB.lastQuery);
@@ -29,6 +32,10 @@ public class PopupsAndHelpersTests : GameTest
 		Assert.Equal("Sucesso!", Text("Label (Title)"));
 		Click("Button (Confirmar)");
 		Assert.Null(Find("PopUp (Alert)"));
+
+		Click("Button (Share)");
+		Click("Button (Cancelar)");
+		Confirm("Cancelado! (011)");
 
 		FB.apiError = "falhou";
 		Click("Button (Share)");
@@ -47,8 +54,7 @@ public class PopupsAndHelpersTests : GameTest
 	[Fact]
 	public void FileUtilSavesAPictureAndReadsItBack()
 	{
-		Application.dataPath = Directory.CreateTempSubdirectory().FullName;
-		Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources/Image/Profile"));
+		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		FileUtil.SaveTextureToFile(new Texture2D(4, 3, TextureFormat.RGB24, false), "100000000000001");
 		Texture2D picture = FileUtil.ReadFileToTexture("100000000000001");
 		Assert.Equal((4, 3), (picture.width, picture.height));
