@@ -39,10 +39,11 @@ public class FileUtil : MonoBehaviour {
 	/// File name.
 	/// </param>
 	public static Texture2D ReadFileToTexture(string fileName) {
+		string path = Application.persistentDataPath + "/" + fileName;
 		Texture2D textureProfile = null;
-		if(File.Exists(Application.persistentDataPath + "/" + fileName)) {
+		if(File.Exists(path)) {
 			textureProfile = new Texture2D(2, 2);
-			textureProfile.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/" + fileName));
+			textureProfile.LoadImage(File.ReadAllBytes(path));
 		}
 		return textureProfile;
 	}
