@@ -141,8 +141,8 @@ public class GameItemManager : PopupManager {
 	}
 
 	public void DefineSpritesFlagGameItem(string spriteTimeA, string spriteTimeB) {
-		((UISprite)this.transform.Find("Sprite (FlagA)").GetComponent<UISprite>()).spriteName = "flag-" + spriteTimeA.ToLower();
-		((UISprite)this.transform.Find("Sprite (FlagB)").GetComponent<UISprite>()).spriteName = "flag-" + spriteTimeB.ToLower();
+		this.transform.Find("Sprite (FlagA)").GetComponent<UISprite>().spriteName = "flag-" + spriteTimeA.ToLower();
+		this.transform.Find("Sprite (FlagB)").GetComponent<UISprite>().spriteName = "flag-" + spriteTimeB.ToLower();
 	}
 
 	public void DefineHint(string hintTimeA, string hintTimeB) {

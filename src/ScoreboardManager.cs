@@ -20,13 +20,13 @@ public class ScoreboardManager : MonoBehaviour {
 
 		// Seta os valores que serão exibidos
 		Transform currentGameScore = this.gameObject.transform.Find("CurrentGameScore");
-		((UISprite)currentGameScore.Find ("Sprite (FlagTeamA)").GetComponent<UISprite>()).spriteName = "flag-" + countryNameA.ToLower();
-		((UISprite)currentGameScore.Find ("Sprite (FlagTeamB)").GetComponent<UISprite>()).spriteName = "flag-" + countryNameB.ToLower();
-		((UILabel)currentGameScore.Find ("Label (ScoreTeamA)").GetComponent<UILabel>()).text = scoreTeamA + "";
-		((UILabel)currentGameScore.Find ("Label (ScoreTeamB)").GetComponent<UILabel>()).text = scoreTeamB + "";
+		currentGameScore.Find ("Sprite (FlagTeamA)").GetComponent<UISprite>().spriteName = "flag-" + countryNameA.ToLower();
+		currentGameScore.Find ("Sprite (FlagTeamB)").GetComponent<UISprite>().spriteName = "flag-" + countryNameB.ToLower();
+		currentGameScore.Find ("Label (ScoreTeamA)").GetComponent<UILabel>().text = scoreTeamA + "";
+		currentGameScore.Find ("Label (ScoreTeamB)").GetComponent<UILabel>().text = scoreTeamB + "";
 
 		//Seta pontuação do jogador conforme os dados da API
-		((UILabel)this.gameObject.transform.Find ("Label (Current score)").GetComponent<UILabel>()).text = "[1FB864]" + currentScoringAward + "[-]";
+		this.gameObject.transform.Find ("Label (Current score)").GetComponent<UILabel>().text = "[1FB864]" + currentScoringAward + "[-]";
 
 		//Atualiza as bolas disponíveis
 		UpdateBetBall(betBall);
