@@ -63,11 +63,11 @@ public class PerguntaEnquete : PopupManager {
             {
                 idQuestao = dados["id"].ToString();
                 pergunta.text = dados["titulo"].ToString();
-                chageOpt(answerItem[0], dados["alternativaA"], "label", answerOption);
-                chageOpt(answerItem[1], dados["alternativaB"], "label", answerOption);
-                chageOpt(answerItem[2], dados["alternativaC"], "label", answerOption);
-                chageOpt(answerItem[3], dados["alternativaD"], "label", answerOption);
-                chageOpt(answerItem[4], dados["alternativaE"], "label", answerOption);
+                changeOpt(answerItem[0], dados["alternativaA"], "label", answerOption);
+                changeOpt(answerItem[1], dados["alternativaB"], "label", answerOption);
+                changeOpt(answerItem[2], dados["alternativaC"], "label", answerOption);
+                changeOpt(answerItem[3], dados["alternativaD"], "label", answerOption);
+                changeOpt(answerItem[4], dados["alternativaE"], "label", answerOption);
 
                 if (answerOption.Equals(AnswerOption.Responder))
                 {
@@ -77,11 +77,11 @@ public class PerguntaEnquete : PopupManager {
                 }
                 else if (answerOption.Equals(AnswerOption.Resultado) && answerItem != null)
                 {
-                    chageOpt(answerItem[0], dados["resultadoA"], "slider");
-                    chageOpt(answerItem[1], dados["resultadoB"], "slider");
-                    chageOpt(answerItem[2], dados["resultadoC"], "slider");
-                    chageOpt(answerItem[3], dados["resultadoD"], "slider");
-                    chageOpt(answerItem[4], dados["resultadoE"], "slider");
+                    changeOpt(answerItem[0], dados["resultadoA"], "slider");
+                    changeOpt(answerItem[1], dados["resultadoB"], "slider");
+                    changeOpt(answerItem[2], dados["resultadoC"], "slider");
+                    changeOpt(answerItem[3], dados["resultadoD"], "slider");
+                    changeOpt(answerItem[4], dados["resultadoE"], "slider");
                 }
             }
         }
@@ -141,29 +141,29 @@ public class PerguntaEnquete : PopupManager {
     }
    
 
-   void chageOpt(GameObject x, object w, string s, AnswerOption a = 0)
+   void changeOpt(GameObject item, object value, string target, AnswerOption option = AnswerOption.None)
     {
-        if (w != null)
+        if (value != null)
         {
-            if ("label".Equals(s))
+            if ("label".Equals(target))
             {
-                UILabel xislabel = new UILabel();
+                UILabel label = new UILabel();
 
-                if (a.Equals(AnswerOption.Responder))
+                if (option.Equals(AnswerOption.Responder))
                 {
-                    xislabel = x.transform.Find("Label").GetComponent<UILabel>();
+                    label = item.transform.Find("Label").GetComponent<UILabel>();
                 }
-                else if (a.Equals(AnswerOption.Resultado))
+                else if (option.Equals(AnswerOption.Resultado))
                 {
-                    xislabel = x.transform.Find("Texts").transform.Find("Label (Name Result)").GetComponent<UILabel>();
+                    label = item.transform.Find("Texts").transform.Find("Label (Name Result)").GetComponent<UILabel>();
                 }
 
-                xislabel.text = w.ToString();
-                x.SetActive(true);
+                label.text = value.ToString();
+                item.SetActive(true);
             }
-            else if ("slider".Equals(s))
+            else if ("slider".Equals(target))
             {
-                x.GetComponent<UISlider>().value = float.Parse(w.ToString());
+                item.GetComponent<UISlider>().value = float.Parse(value.ToString());
             }
         }
     }

@@ -113,16 +113,16 @@ public class PerguntaEvento : PopupManager
 
     private IEnumerator waitServerAnswer()
     {
-        object teste = null;
+        object questao = null;
         int cont = 0;
-        while((cont < 120) && ((ServerCom.questaoEventoRspst == null) || (!ServerCom.questaoEventoRspst.TryGetValue("questao", out teste))))
+        while((cont < 120) && ((ServerCom.questaoEventoRspst == null) || (!ServerCom.questaoEventoRspst.TryGetValue("questao", out questao))))
         {
             yield return new WaitForSeconds(1);
 
             cont++;
         }
 
-        if (teste != null) {
+        if (questao != null) {
 
             Dictionary<string, object> resposta = ServerCom.questaoEventoRspst["questao"] as Dictionary<string, object>;
          
@@ -148,12 +148,12 @@ public class PerguntaEvento : PopupManager
         Application.LoadLevel("6-Principal");
     }
 
-    void chageOpt(GameObject x, object w)
+    void changeOpt(GameObject item, object value)
     {
-        if (w != null)
+        if (value != null)
         {
-            x.transform.Find("Label").GetComponent<UILabel>().text = w.ToString();
-            x.SetActive(true);
+            item.transform.Find("Label").GetComponent<UILabel>().text = value.ToString();
+            item.SetActive(true);
         }
     }
 
@@ -175,12 +175,12 @@ public class PerguntaEvento : PopupManager
             timerLabel.GetComponent<TimerText>().seconds = float.Parse(dadosQuestao["tempo"].ToString());
             timerLabel.GetComponent<TimerText>().StartCoroutine("Timer");
 
-            chageOpt(r1, dadosQuestao["alternativaA"]);
-            chageOpt(r2, dadosQuestao["alternativaB"]);
-            chageOpt(r3, dadosQuestao["alternativaC"]);
-            chageOpt(r4, dadosQuestao["alternativaD"]);
-            chageOpt(r5, dadosQuestao["alternativaE"]);
-            chageOpt(r6, dadosQuestao["alternativaF"]);
+            changeOpt(r1, dadosQuestao["alternativaA"]);
+            changeOpt(r2, dadosQuestao["alternativaB"]);
+            changeOpt(r3, dadosQuestao["alternativaC"]);
+            changeOpt(r4, dadosQuestao["alternativaD"]);
+            changeOpt(r5, dadosQuestao["alternativaE"]);
+            changeOpt(r6, dadosQuestao["alternativaF"]);
 
 
             GameObject cg = scoreboard.transform.Find("CurrentGameScore").gameObject;
@@ -198,12 +198,12 @@ public class PerguntaEvento : PopupManager
 
         if (null != betPanel && betPanel.activeSelf)
         {
-            chageOpt(r1, dadosQuestao["apostaA"]);
-            chageOpt(r2, dadosQuestao["apostaB"]);
-            chageOpt(r3, dadosQuestao["apostaC"]);
-            chageOpt(r4, dadosQuestao["apostaD"]);
-            chageOpt(r5, dadosQuestao["apostaE"]);
-            chageOpt(r6, dadosQuestao["apostaF"]);
+            changeOpt(r1, dadosQuestao["apostaA"]);
+            changeOpt(r2, dadosQuestao["apostaB"]);
+            changeOpt(r3, dadosQuestao["apostaC"]);
+            changeOpt(r4, dadosQuestao["apostaD"]);
+            changeOpt(r5, dadosQuestao["apostaE"]);
+            changeOpt(r6, dadosQuestao["apostaF"]);
         }
 
         if (answerType.Equals(AnswerType.Result) && null != resultPanel && resultPanel.activeSelf)
