@@ -74,7 +74,7 @@ public class FriendManager : MonoBehaviour {
 		if (null != userRankFriends) {
 			Dictionary<string, object> partida = userRankFriends["partida"] as Dictionary<string, object>;
 			
-			// 207   INFORMACOES DA PARTIDA
+			// INFORMACOES DA PARTIDA
 			long matchId = (long) partida["id"];
 			string matchState = partida["status"].ToString();
 			string teamA = partida["time_A"].ToString();

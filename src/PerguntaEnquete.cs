@@ -31,7 +31,7 @@ public class PerguntaEnquete : PopupManager {
             case "A5": opcao = "E"; break;
         }
        
-        Dictionary<string, object> retornoDoServidor = ServerCom.CallApiQuestaoEnquete(idQuestao, opcao);
+        ServerCom.CallApiQuestaoEnquete(idQuestao, opcao);
 
         yield return new WaitForSeconds(seconds);
        Application.LoadLevel("6-Principal");

@@ -36,8 +36,8 @@ public class SelectGame : ChoiceListener {
 		{
 			if (1 == actionEvent)
 			{
-				this.transform.transform.Find("Sprite (x-icon)").gameObject.SetActive(true);
-				this.transform.transform.Find("Sprite (ball-icon)").gameObject.SetActive(false);
+				this.transform.Find("Sprite (x-icon)").gameObject.SetActive(true);
+				this.transform.Find("Sprite (ball-icon)").gameObject.SetActive(false);
 			}
 			popupDisplay.SetActive(false);
 		}
