@@ -85,12 +85,12 @@ public class GameServer
 		res.OutputStream.Write(body, 0, body.Length);
 	}
 
-	JsonNode Answer(string path, Dictionary<string, string> f)
+	JsonNode Answer(string path, Dictionary<string, string> form)
 	{
 		var ok = new JsonObject { ["status"] = "ok" };
-		long id = f.TryGetValue("id_partida", out var s) ? long.Parse(s) : 0;
-		var m = matches.FirstOrDefault(x => (long)x["id"] == id);
-		var p = m == null ? null : Player(m);
+		long id = form.TryGetValue("id_partida", out var s) ? long.Parse(s) : 0;
+		var match = matches.FirstOrDefault(x => (long)x["id"] == id);
+		var player = match == null ? null : Player(match);
 		switch (path)
 		{
 			case "partidas":
@@ -104,50 +104,50 @@ public class GameServer
 				}
 				return new JsonObject { ["partidas"] = list };
 			case "amigosPartida":
-				if (m == null) return new JsonObject();
-				var rows = m["bolao"].AsArray().Select(r => r.DeepClone());
-				if ((string)m["status"] == "F") rows = rows.OrderByDescending(r => (int)r["pontosTotais"]);
+				if (match == null) return new JsonObject();
+				var rows = match["bolao"].AsArray().Select(r => r.DeepClone());
+				if ((string)match["status"] == "F") rows = rows.OrderByDescending(r => (int)r["pontosTotais"]);
 				return new JsonObject
 				{
-					["partida"] = Pick(m, "id", "status", "time_A", "time_B", "time_A_placar", "time_B_placar", "dia", "hora", "estadio"),
+					["partida"] = Pick(match, "id", "status", "time_A", "time_B", "time_A_placar", "time_B_placar", "dia", "hora", "estadio"),
 					["bolao"] = new JsonArray(rows.ToArray())
 				};
 			case "escolherPartida":
-				bool enter = f.GetValueOrDefault("escolha") == "C";
-				foreach (var x in matches) if (enter || x == m) Player(x)["assistindo"] = enter && x == m;
+				bool enter = form.GetValueOrDefault("escolha") == "C";
+				foreach (var x in matches) if (enter || x == match) Player(x)["assistindo"] = enter && x == match;
 				EnteredMatch = enter ? id : 0;
 				return ok;
 			case "palpitar":
 				foreach (var k in new[] { "time_A_palpite", "time_B_palpite" })
-					if (p != null) p[k] = f.GetValueOrDefault(k, "") is var v && v != "" ? v : "-1";
+					if (player != null) player[k] = form.GetValueOrDefault(k, "") is var v && v != "" ? v : "-1";
 				return ok;
 			case "atualizacaoPartida":
-				var qs = m?["questoes"]?.AsArray();
+				var questions = match?["questoes"]?.AsArray();
 				int n = next.GetValueOrDefault(id);
-				if (id == 0 || id != EnteredMatch || qs == null || n >= qs.Count) return new JsonObject();
+				if (id == 0 || id != EnteredMatch || questions == null || n >= questions.Count) return new JsonObject();
 				next[id] = n + 1;
-				var partida = Pick(m, "id", "time_A", "time_B", "time_A_placar", "time_B_placar");
-				partida["pontosTotais"] = p["pontosTotais"].DeepClone();
-				partida["bolasRestantes"] = p["bolasRestantes"].DeepClone();
-				return new JsonObject { ["tipo"] = (string)qs[n]["tipo"], ["questao"] = Question(qs[n]), ["partida"] = partida };
+				var partida = Pick(match, "id", "time_A", "time_B", "time_A_placar", "time_B_placar");
+				partida["pontosTotais"] = player["pontosTotais"].DeepClone();
+				partida["bolasRestantes"] = player["bolasRestantes"].DeepClone();
+				return new JsonObject { ["tipo"] = (string)questions[n]["tipo"], ["questao"] = Question(questions[n]), ["partida"] = partida };
 			case "questaoEnquete":
-				votes[long.Parse(f["id_questao"])] = f.GetValueOrDefault("opcao", "N");
+				votes[long.Parse(form["id_questao"])] = form.GetValueOrDefault("opcao", "N");
 				return ok;
 			case "questaoEvento":
-				var (qm, q) = Find(long.Parse(f["id_questao"]));
-				var me = Player(qm);
-				bool cancelled = (bool?)q["anulada"] ?? false, right = false;
+				var (questionMatch, question) = Find(long.Parse(form["id_questao"]));
+				var me = Player(questionMatch);
+				bool cancelled = (bool?)question["anulada"] ?? false, right = false;
 				if (!cancelled)
 				{
-					var bet = f.GetValueOrDefault("aposta", "");
-					right = f.GetValueOrDefault("palpite") == (string)q["certa"];
-					if (right) me["pontosTotais"] = (int)me["pontosTotais"] + int.Parse((string)q["aposta" + bet] ?? "0");
+					var bet = form.GetValueOrDefault("aposta", "");
+					right = form.GetValueOrDefault("palpite") == (string)question["certa"];
+					if (right) me["pontosTotais"] = (int)me["pontosTotais"] + int.Parse((string)question["aposta" + bet] ?? "0");
 					if (bet != "") me["bolasRestantes"] = (int)me["bolasRestantes"] - 1;
 				}
-				var pt = Pick(me, "pontosTotais", "bolasRestantes");
-				pt["time_A_placar"] = qm["time_A_placar"].DeepClone();
-				pt["time_B_placar"] = qm["time_B_placar"].DeepClone();
-				return new JsonObject { ["questao"] = new JsonObject { ["anulada"] = cancelled, ["acertou"] = right }, ["partida"] = pt };
+				var scores = Pick(me, "pontosTotais", "bolasRestantes");
+				scores["time_A_placar"] = questionMatch["time_A_placar"].DeepClone();
+				scores["time_B_placar"] = questionMatch["time_B_placar"].DeepClone();
+				return new JsonObject { ["questao"] = new JsonObject { ["anulada"] = cancelled, ["acertou"] = right }, ["partida"] = scores };
 		}
 		return null;
 	}
@@ -181,20 +181,20 @@ public class GameServer
 
 	static Dictionary<string, string> ReadForm(HttpListenerRequest req)
 	{
-		var f = new Dictionary<string, string>();
+		var form = new Dictionary<string, string>();
 		var body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
 		var type = req.ContentType ?? "";
-		var b = Regex.Match(type, "boundary=\"?([^\";]+)\"?");
-		if (b.Success)
-			foreach (var part in body.Split("--" + b.Groups[1].Value))
+		var boundary = Regex.Match(type, "boundary=\"?([^\";]+)\"?");
+		if (boundary.Success)
+			foreach (var part in body.Split("--" + boundary.Groups[1].Value))
 			{
 				int i = part.IndexOf("\r\n\r\n");
 				var name = Regex.Match(part.Substring(0, Math.Max(i, 0)), "\\bname=\"?([^\";\r\n]*)\"?");
-				if (i >= 0 && name.Success) f[name.Groups[1].Value] = part.Substring(i + 4).TrimEnd('\r', '\n');
+				if (i >= 0 && name.Success) form[name.Groups[1].Value] = part.Substring(i + 4).TrimEnd('\r', '\n');
 			}
 		else if (type.StartsWith("application/x-www-form-urlencoded"))
 			foreach (var kv in body.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split('=', 2)))
-				f[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
-		return f;
+				form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
+		return form;
 	}
 }
